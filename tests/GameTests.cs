@@ -4,6 +4,30 @@ using Xunit;
 
 public class GameTests {
 	
+	static GameObject find(string name)
+	{
+		return Engine.scene.Find(g => g.name == name);
+	}
+	
+	static void run(int frames, params string[] keys)
+	{
+		Game.Keys(keys);
+		for(int i = 0; i < frames; i++)
+		{
+			Engine.Frame();
+		}
+	}
+	
+	[Fact]
+	public void PlayerLandsOnTheBlockUnderItAndStays()
+	{
+		Game.Load();
+		run(100);
+		Transform player = find("player").transform;
+		Assert.Equal(-2.5f, player.position.y, 3);
+		Assert.Equal(1, player.position.x - find("block2").transform.position.x, 1);
+	}
+	
 	[Fact]
 	public void PlatformSpeedChangesByAccelerationEachSecond()
 	{
