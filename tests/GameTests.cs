@@ -29,6 +29,14 @@ public class GameTests {
 	}
 	
 	[Fact]
+	public void MoveWithGroundKeepsItsPlaceOnItsBlock()
+	{
+		Game.Load();
+		run(100);
+		Assert.Equal(2, find("crate").transform.position.x - find("block3").transform.position.x, 3);
+	}
+	
+	[Fact]
 	public void PlatformSpeedChangesByAccelerationEachSecond()
 	{
 		Engine.scene.Clear();

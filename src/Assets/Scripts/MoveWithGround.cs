@@ -20,6 +20,7 @@ public class MoveWithGround : MonoBehaviour {
 		
 		if(hit)
 		{
+			this.transform.Translate(hit.transform.GetComponent<GroundScript>().getVelocity() * Time.deltaTime);
 		}
 	}
 }
