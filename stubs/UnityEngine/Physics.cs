@@ -69,15 +69,15 @@ namespace UnityEngine {
 				float[] e = box.Edges(), from = { start.x, start.y }, along = { end.x - start.x, end.y - start.y };
 				for(int i = 0; i < 2; i++)
 				{
-					float t1 = (e[i] - from[i]) / along[i], t2 = (e[i + 2] - from[i]) / along[i];
-					if(along[i] == 0 && (from[i] < e[i] || from[i] > e[i + 2]))
+					if(along[i] != 0)
 					{
-						far = -1;
-					}
-					else if(along[i] != 0)
-					{
+						float t1 = (e[i] - from[i]) / along[i], t2 = (e[i + 2] - from[i]) / along[i];
 						near = Math.Max(near, Math.Min(t1, t2));
 						far = Math.Min(far, Math.Max(t1, t2));
+					}
+					else if(from[i] < e[i] || from[i] > e[i + 2])
+					{
+						far = -1;
 					}
 				}
 				if(near <= far && near < nearest)
