@@ -9,7 +9,7 @@ public class GameManager : MonoBehaviour {
 	public AudioClip IntroMusic;
 	public AudioClip MainMusic;
 	
-	private SpriteRenderer bas;
+	private SpriteRenderer gameOverRenderer;
 	
 	private bool restartPressed;
 	private bool quitPressed;
@@ -36,8 +36,8 @@ public class GameManager : MonoBehaviour {
 		
 		platformSpeed = startSpeed;
 		
-		bas = GetComponent<SpriteRenderer>();
-		bas.enabled = false;
+		gameOverRenderer = GetComponent<SpriteRenderer>();
+		gameOverRenderer.enabled = false;
 		
 		Time.timeScale = 1;
 	}
@@ -80,7 +80,7 @@ public class GameManager : MonoBehaviour {
 	
 	public void death()
 	{
-		bas.enabled = true;
+		gameOverRenderer.enabled = true;
 		Time.timeScale = 0;
 	}
 }
