@@ -1,4 +1,4 @@
-// The jobs of ../shared/JOBS.md, run through the scripts in the example's Game level
+// Tests of the scripts, run through the stand-in's frame loop in the example's Game level
 using System.IO;
 using UnityEngine;
 using Xunit;
